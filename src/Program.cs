@@ -71,6 +71,7 @@ namespace DeltaServer
                     Environment.Exit(0);
                     break;
             }
+            new Capture().ChangeCapture();
         }
         /// <summary>
         /// Reads a name, city and designation from the console and inserts them as a new row;

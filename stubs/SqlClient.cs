@@ -101,7 +101,8 @@ namespace System.Data.SqlClient
             {
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
-                    dataTable.Columns.Add(reader.GetName(i), typeof(object));
+                    // SQL Server's int is an Int32; SQLite alone would hand back an Int64.
+                    dataTable.Columns.Add(reader.GetName(i), reader.GetDataTypeName(i) == "INT" ? typeof(int) : typeof(object));
                 }
                 int rows = 0;
                 for (; reader.Read(); rows++)

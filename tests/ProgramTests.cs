@@ -86,5 +86,16 @@ namespace DeltaServer.Tests
             Run("d\n7\n");
             Assert.Equal("1\n\n\n\n", Listing());
         }
+
+        [Fact]
+        public void EachRunEndsByPrintingCapturedChanges()
+        {
+            Run("i\nAnn\nParis\nDev\n");
+            Run("i\nBob\nRome\nQA\n");
+            Run("u\n1\nOslo\nLead\n");
+            Run("d\n2\n");
+
+            Assert.EndsWith("x\nBob\nDelete\nAnn\nInsert\nBob\nInsert\nAnn\nUpdate\n", Run("x\n").Output);
+        }
     }
 }
