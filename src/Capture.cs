@@ -35,16 +35,15 @@ namespace DeltaServer
         public void ChangeCapture()
         {
             string connectionString;
-            SqlConnection cnn;
 
             connectionString = @"Data Source=Hp;Initial Catalog=Employeethree;Integrated Security=True";
-            cnn = new SqlConnection(connectionString);
+            using SqlConnection cnn = new SqlConnection(connectionString);
             cnn.Open();
 
             // __$operation marks each captured row: 1 is a delete, 2 an insert, 3 the values
             // before an update and 4 the values after it.
             SqlCommand cmd = new SqlCommand("Select [__$operation],[UserId],[UserName],[City],[Designation] from [cdc].[dbo_Employee_Details_CT]", cnn);
-            SqlDataAdapter da = new SqlDataAdapter(cmd);
+            using SqlDataAdapter da = new SqlDataAdapter(cmd);
             DataTable table = new DataTable();
             // The whole change table is loaded into memory at once, so its size grows with every
             // captured change.
@@ -101,7 +100,7 @@ namespace DeltaServer
                 Console.WriteLine(updatedata[i].UserName);
                 Console.WriteLine("Update");
             }
-            // The adapter is disposed and the connection is closed only if nothing above throws.
+            // Should anything above throw, the using declarations dispose the adapter and the connection.
             da.Dispose();
             cnn.Close();
         }

@@ -82,10 +82,9 @@ namespace DeltaServer
             try
             {
                 string connectionString;
-                SqlConnection cnn;
 
                 connectionString = @"Data Source=Hp;Initial Catalog=Employeethree;Integrated Security=True";
-                cnn = new SqlConnection(connectionString);
+                using SqlConnection cnn = new SqlConnection(connectionString);
                 cnn.Open();
 
                 Console.WriteLine("Enter UsrName: \n");
@@ -125,10 +124,9 @@ namespace DeltaServer
             try
             {
                 string connectionString;
-                SqlConnection cnn;
 
                 connectionString = @"Data Source=Hp;Initial Catalog=Employeethree;Integrated Security=True";
-                cnn = new SqlConnection(connectionString);
+                using SqlConnection cnn = new SqlConnection(connectionString);
                 cnn.Open();
 
                 Console.WriteLine("Enter UserId: \n");
@@ -167,10 +165,9 @@ namespace DeltaServer
             try
             {
                 string connectionString;
-                SqlConnection cnn;
 
                 connectionString = @"Data Source=Hp;Initial Catalog=Employeethree;Integrated Security=True";
-                cnn = new SqlConnection(connectionString);
+                using SqlConnection cnn = new SqlConnection(connectionString);
                 cnn.Open();
 
                 Console.WriteLine("Enter UserId to delete: \n");

@@ -9,7 +9,7 @@ using Microsoft.Data.Sqlite;
 
 namespace System.Data.SqlClient
 {
-    public class SqlConnection
+    public class SqlConnection : IDisposable
     {
         private readonly string catalog;
 
@@ -39,6 +39,11 @@ namespace System.Data.SqlClient
         public void Close()
         {
             Inner.Close();
+        }
+
+        public void Dispose()
+        {
+            Inner.Dispose();
         }
     }
 
