@@ -24,10 +24,10 @@ namespace DeltaServer
             SqlCommand sqlCommand = new SqlCommand("Select [UserId],[UserName],[City],[Designation] from [dbo].[Employee_Details]", cnn);
             SqlDataReader sqlDr = sqlCommand.ExecuteReader();
             // FieldCount is read once because every row from this query has the same four columns.
-            int i = sqlDr.FieldCount;
+            int fieldCount = sqlDr.FieldCount;
             while (sqlDr.Read())
             {
-                for (int j = 0; j < i; j++)
+                for (int j = 0; j < fieldCount; j++)
                 {
                     // Each column value goes on its own line, so one employee takes four lines
                     // with no separator between records.
